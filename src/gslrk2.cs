@@ -1,0 +1,69 @@
+namespace GNUScientificLibrary
+{
+    using SMath.Manager;
+    using SMath.Math;
+    using SMath.Math.Numeric;
+    using System;
+    using System.Runtime.InteropServices;
+
+    public partial class gslrk2 : IFunction, IDisposable
+    {
+        private Term info;
+        public static int[] Arguments;
+
+        /// <summary>
+        /// Manager passes the child count from Arguments. The name and the count together must
+        /// equal the term the host evaluates.
+        /// </summary>
+        public gslrk2(int childCount)
+        {
+            this.info = new Term("gslrk2", TermType.Function, childCount);
+        }
+
+        public virtual TermInfo GetTermInfo(string lang)
+        {
+            ArgumentInfo[] argInfo;
+            string description = "(init, x1, x2, intvls, D) Explicit embedded Runge-Kutta (2, 3) method.";
+            // Order follows the description: the initial vector, then x1, x2 and intvls as
+            // numbers, then D as an expression.
+            argInfo = new ArgumentInfo[] { new ArgumentInfo(ArgumentSections.Vector),
+                                                new ArgumentInfo(ArgumentSections.ComplexNumber),
+                                                new ArgumentInfo(ArgumentSections.ComplexNumber), 
+                                                new ArgumentInfo(ArgumentSections.ComplexNumber), 
+                                                new ArgumentInfo(ArgumentSections.Expression) };
+            return new TermInfo(this.info.Text, this.info.Type, description, FunctionSections.Unknown, true, argInfo);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool NumericEvaluation(Term value, TNumber[] args, ref TNumber result)
+        {
+            return true;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+        }
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        public virtual Term Info
+        {
+            get
+            {
+                return this.info;
+            }
+        }
+        /// <summary>
+        /// The single entry 5 makes Manager register exactly one instance, matching the five
+        /// arguments described above.
+        /// </summary>
+        static gslrk2()
+        {
+            int[] numArray1 = new int[] { 5 };
+            Arguments = numArray1;
+        }
+    }
+}
