@@ -3,10 +3,6 @@ using System;
 using SMath.Manager;
 using SMath.Math;
 using SMath.Math.Numeric;
-using SMath.Math.Symbolic;
-
-using SMath.UI;
-using SMath.Controls;
 
 namespace GNUScientificLibrary
 {
@@ -98,6 +94,14 @@ namespace GNUScientificLibrary
             return true;
         }
 
+        /// <summary>
+        /// Solves the system with GSL's rkf45 step type.
+        /// </summary>
+        public bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result)
+        {
+            return Odeiv2.Solve("gsl_odeiv2_step_rkf45", args, ref store, ref result);
+        }
+
         #endregion
 
         #region Destructor and finalization
@@ -185,6 +189,14 @@ namespace GNUScientificLibrary
             return true;
         }
 
+        /// <summary>
+        /// Solves the system with GSL's rkck step type.
+        /// </summary>
+        public bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result)
+        {
+            return Odeiv2.Solve("gsl_odeiv2_step_rkck", args, ref store, ref result);
+        }
+
         #endregion
 
         #region Destructor and finalization
@@ -267,6 +279,14 @@ namespace GNUScientificLibrary
         public bool NumericEvaluation(Term value, TNumber[] args, ref TNumber result)
         {
             return true;
+        }
+
+        /// <summary>
+        /// Solves the system with GSL's rk8pd step type.
+        /// </summary>
+        public bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result)
+        {
+            return Odeiv2.Solve("gsl_odeiv2_step_rk8pd", args, ref store, ref result);
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace GNUScientificLibrary
     /// Registry that finds every IFunction in this assembly and routes host evaluation calls to the
     /// instance whose term matches.
     /// </summary>
-    public class Manager : IDisposable
+    public class Manager : IPluginHandleEvaluation, IPluginLowLevelEvaluation
     {
         /// <summary>
         /// Stays null until Initialize runs, so the evaluation methods throw NullReferenceException
@@ -109,6 +109,27 @@ namespace GNUScientificLibrary
                     }
                 }
             return false;
+        }
+
+        // The host calls the plug-in through these interfaces; each forwards to the static above.
+        void IPlugin.Initialize()
+        {
+            Manager.Initialize();
+        }
+
+        TermInfo[] IPluginHandleEvaluation.TermsHandled
+        {
+            get { return Manager.TermsHandled; }
+        }
+
+        bool IPluginHandleEvaluation.ExpressionEvaluation(Term value, Term[][] args, ref Store context, ref Term[] result)
+        {
+            return Manager.ExpressionEvaluation(value, args, ref context, ref result);
+        }
+
+        bool IPluginLowLevelEvaluation.NumericEvaluation(Term value, TNumber[] args, ref TNumber result)
+        {
+            return Manager.NumericEvaluation(value, args, ref result);
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

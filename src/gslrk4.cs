@@ -41,6 +41,12 @@ namespace GNUScientificLibrary
             return true;
         }
 
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result)
+        {
+            return Odeiv2.Solve("gsl_odeiv2_step_rk4", args, ref store, ref result);
+        }
+
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
