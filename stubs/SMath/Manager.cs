@@ -37,10 +37,7 @@ namespace SMath.Manager
     {
         public ArgumentInfo(ArgumentSections section)
         {
-            Section = section;
         }
-
-        public ArgumentSections Section { get; }
     }
 
     public class TermInfo
