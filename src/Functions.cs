@@ -19,9 +19,9 @@ namespace GNUScientificLibrary
 
         TermInfo GetTermInfo(string lang);
 
-        bool ExpressionEvaluation(Term p0, Term[][] p1, ref Store p2, ref Term[] p3);
+        bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result);
 
-        bool NumericEvaluation(Term p0, TNumber[] p1, ref TNumber p2);
+        bool NumericEvaluation(Term value, TNumber[] args, ref TNumber result);
 
         #endregion
     }
@@ -106,7 +106,7 @@ namespace GNUScientificLibrary
 
         #region Destructor and finalization
 
-        protected virtual void Dispose(bool v)
+        protected virtual void Dispose(bool disposing)
         {
         }
 
@@ -201,7 +201,7 @@ namespace GNUScientificLibrary
 
         #region Destructor and finalization
 
-        protected virtual void Dispose(bool v)
+        protected virtual void Dispose(bool disposing)
         {
         }
 
@@ -293,7 +293,7 @@ namespace GNUScientificLibrary
 
         #region Destructor and finalization
 
-        protected virtual void Dispose(bool v)
+        protected virtual void Dispose(bool disposing)
         {
         }
 
