@@ -7,7 +7,7 @@ using SMath.Math.Numeric;
 namespace GNUScientificLibrary
 {
     /// <summary>
-    /// Contract shared by the three solver classes below: the term they register, its description,
+    /// Contract shared by the solver classes: the term they register, its description,
     /// and expression and numeric evaluation.
     /// </summary>
     interface IFunction
@@ -26,7 +26,7 @@ namespace GNUScientificLibrary
         #endregion
     }
 
-    #region class gslk45
+    #region class gslrkf45
 
     /// <summary> Explicit embedded Runge-Kutta-Fehlberg (4, 5).
     /// </summary>
@@ -76,7 +76,7 @@ namespace GNUScientificLibrary
             // the static Arguments field.
             ArgumentInfo[] Arguments =
             {
-                new ArgumentInfo(ArgumentSections.Lookup),//inti value
+                new ArgumentInfo(ArgumentSections.Lookup),//init value
                 new ArgumentInfo(ArgumentSections.Placeholder),    //x1
                 new ArgumentInfo(ArgumentSections.Placeholder), //x2
                 new ArgumentInfo(ArgumentSections.Placeholder), //intvls
@@ -171,7 +171,7 @@ namespace GNUScientificLibrary
             // Same order as desc: init, x1, x2, intvls, D.
             ArgumentInfo[] Arguments =
             {
-                new ArgumentInfo(ArgumentSections.Lookup),//init vlue
+                new ArgumentInfo(ArgumentSections.Lookup),//init value
                 new ArgumentInfo(ArgumentSections.Placeholder),    //x1
                 new ArgumentInfo(ArgumentSections.Placeholder), //x2
                 new ArgumentInfo(ArgumentSections.Placeholder), //intvls
@@ -263,7 +263,7 @@ namespace GNUScientificLibrary
             // Same order as desc: init, x1, x2, intvls, D.
             ArgumentInfo[] Arguments =
             {
-                new ArgumentInfo(ArgumentSections.Lookup),//inti value
+                new ArgumentInfo(ArgumentSections.Lookup),//init value
                 new ArgumentInfo(ArgumentSections.Placeholder),    //x1
                 new ArgumentInfo(ArgumentSections.Placeholder), //x2
                 new ArgumentInfo(ArgumentSections.Placeholder), //intvls
