@@ -25,7 +25,7 @@ namespace GNUScientificLibrary
 
         public static string AssemblyPath { get { return new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath; } }
 
-        public static string LogFile { get { return Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "log.txt"); } }
+        public static string LogFile { get { return Path.Combine(Path.GetDirectoryName(Manager.AssemblyPath), "log.txt"); } }
 
         public static void Initialize() {
             functions = new List<IFunction>();
@@ -55,8 +55,8 @@ namespace GNUScientificLibrary
 
         public static void LogInfo(string message) {
             File.AppendAllText(
-                    Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "log.txt"),
-                    string.Format("{0} {1} {2}{3}", new object[] { DateTime.Now.ToShortDateString(), DateTime.Now.ToLongTimeString(), message, Environment.NewLine }),
+                    Manager.LogFile,
+                    string.Format("{0} {1} {2}{3}", DateTime.Now.ToShortDateString(), DateTime.Now.ToLongTimeString(), message, Environment.NewLine),
                     Encoding.UTF8
                 );
         }
@@ -66,7 +66,6 @@ namespace GNUScientificLibrary
         {
             if (value.Type != TermType.Function)
                 return false;
-            string error = "";
             // The first function whose term equals the value handles it, in reflection order.
             foreach (IFunction function in functions)
                 if (function.Info.Equals(value))
@@ -79,7 +78,7 @@ namespace GNUScientificLibrary
                     {
                         // Logged, then rethrown as a plain Exception holding only this text, so
                         // the original type and stack trace are not kept.
-                        error = string.Format("[ERROR] [{0}({1})] {2}", new object[] { function.Info.Text, function.Info.ChildCount, ex.Message });
+                        string error = string.Format("[ERROR] [{0}({1})] {2}", function.Info.Text, function.Info.ChildCount, ex.Message);
                         Manager.LogInfo(error);
                         throw new Exception(error);
                     }
@@ -93,7 +92,6 @@ namespace GNUScientificLibrary
         {
             if (value.Type != TermType.Function)
                 return false;
-            string error = "";
             foreach (IFunction function in functions)
                 if (function.Info.Equals(value))
                 {
@@ -103,7 +101,7 @@ namespace GNUScientificLibrary
                     }
                     catch (Exception ex)
                     {
-                        error = string.Format("[ERROR] [{0}({1})] {2}", new object[] { function.Info.Text, function.Info.ChildCount, ex.Message });
+                        string error = string.Format("[ERROR] [{0}({1})] {2}", function.Info.Text, function.Info.ChildCount, ex.Message);
                         Manager.LogInfo(error);
                         throw new Exception(error);
                     }

@@ -68,8 +68,7 @@ namespace GNUScientificLibrary
         /// </summary>
         static gslrk2()
         {
-            int[] numArray1 = new int[] { 5 };
-            Arguments = numArray1;
+            Arguments = new int[] { 5 };
         }
     }
 }

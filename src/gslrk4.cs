@@ -69,8 +69,7 @@ namespace GNUScientificLibrary
         /// </summary>
         static gslrk4()
         {
-            int[] numArray1 = new int[] { 5 };
-            Arguments = numArray1;
+            Arguments = new int[] { 5 };
         }
     }
 }
