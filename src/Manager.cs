@@ -4,7 +4,6 @@ namespace GNUScientificLibrary
     using System.Collections.Generic;
     using System.IO;
     using System.Reflection;
-    using System.Runtime.InteropServices;
     using System.Text;
     using SMath.Manager;
     using SMath.Math;
@@ -61,7 +60,6 @@ namespace GNUScientificLibrary
                 );
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public static bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] results)
         {
             if (value.Type != TermType.Function)
@@ -87,7 +85,6 @@ namespace GNUScientificLibrary
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public static bool NumericEvaluation(Term value, TNumber[] args, ref TNumber result)
         {
             if (value.Type != TermType.Function)
@@ -130,7 +127,7 @@ namespace GNUScientificLibrary
             return Manager.NumericEvaluation(value, args, ref result);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
         }
         public void Dispose()

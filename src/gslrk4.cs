@@ -4,7 +4,6 @@ namespace GNUScientificLibrary
     using SMath.Math;
     using SMath.Math.Numeric;
     using System;
-    using System.Runtime.InteropServices;
 
     public partial class gslrk4 : IFunction, IDisposable
     {
@@ -35,19 +34,17 @@ namespace GNUScientificLibrary
             return new TermInfo(this.info.Text, this.info.Type, description, FunctionSections.Unknown, true, argInfo);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool NumericEvaluation(Term value, TNumber[] args, ref TNumber result)
         {
             return true;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool ExpressionEvaluation(Term value, Term[][] args, ref Store store, ref Term[] result)
         {
             return Odeiv2.Solve("gsl_odeiv2_step_rk4", args, ref store, ref result);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
         }
         public void Dispose()
